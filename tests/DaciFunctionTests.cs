@@ -109,5 +109,11 @@ namespace Torritix.TechHub.Plugins.CommonPlatformServices.Tests
             Assert.Throws<DtpException>(() => function.GetResult(new DaCallStandardInterface { cbArg1 = 0x0204 }));
             Assert.Throws<NotImplementedException>(() => function.SetParameters(new GetBatteryInfoEx.Parameters { Command = (BatteryInfoExCommand)7 }));
         }
+
+        [Fact]
+        public void GetBatteryInfoExRejectsBatteryZero()
+        {
+            Assert.Throws<ArgumentOutOfRangeException>(() => new GetBatteryInfoEx().SetParameters(new GetBatteryInfoEx.Parameters { Command = BatteryInfoExCommand.ChargingMode }));
+        }
     }
 }

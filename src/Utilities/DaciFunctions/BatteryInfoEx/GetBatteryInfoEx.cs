@@ -46,6 +46,13 @@ namespace Torritix.TechHub.Plugins.CommonPlatformServices.Utilities.DaciFunction
 
             uint batteryNumber = ((Parameters)parameters!).BatteryNumber;
 
+            // This check is repeated here because a Parameters object built without BatteryNumber
+            // still holds 0.
+            if (!IsBatteryNumberValid((ushort)batteryNumber))
+            {
+                throw new ArgumentOutOfRangeException(nameof(parameters), $"Invalid battery index {batteryNumber}.");
+            }
+
             // arg1 packs the command into bits 0 to 7 and the battery number into bits 8 and up.
             // For example, command 3 on battery 2 gives 0x0203.
             SetDaciParameters(
@@ -84,7 +91,7 @@ namespace Torritix.TechHub.Plugins.CommonPlatformServices.Utilities.DaciFunction
                 init
                 {
                     // The check runs only when the property is initialized; leaving BatteryNumber
-                    // out keeps it at 0.
+                    // out keeps it at 0, which SetParameters rejects.
                     if (!IsBatteryNumberValid(value))
                     {
                         throw new ArgumentOutOfRangeException(nameof(value), $"Invalid battery index {value}.");
