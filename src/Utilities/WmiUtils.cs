@@ -18,11 +18,11 @@ namespace Torritix.TechHub.Plugins.CommonPlatformServices.Utilities
         public static byte[] GetOutputBuffer(int bufferSize)
         {
             // The header is a 4-byte int that holds the payload length.
-            int zeroLength = Marshal.SizeOf(typeof(int));
+            int headerLength = Marshal.SizeOf(typeof(int));
 
             // The buffer must be larger than the header; a size of 4 or less would leave no
             // payload.
-            if (bufferSize <= zeroLength)
+            if (bufferSize <= headerLength)
             {
                 throw new DtpException("Buffer Size is smaller than size of integer.");
             }
@@ -31,19 +31,19 @@ namespace Torritix.TechHub.Plugins.CommonPlatformServices.Utilities
             byte[] outputBuffer = new byte[bufferSize];
 
             // Convert 32-bit value to a 4 byte array
-            Buffer.BlockCopy(BitConverter.GetBytes(bufferSize - zeroLength), 0, outputBuffer, 0, zeroLength);
+            Buffer.BlockCopy(BitConverter.GetBytes(bufferSize - headerLength), 0, outputBuffer, 0, headerLength);
 
             // Fill the rest of the output buffer with the signature.
-            byte[] addr = Encoding.ASCII.GetBytes("DSCI");
+            byte[] signature = Encoding.ASCII.GetBytes("DSCI");
 
             // The signature is repeated in 4-byte steps after the header.
-            for (int index = zeroLength; index < outputBuffer.Length; index += addr.Length)
+            for (int index = headerLength; index < outputBuffer.Length; index += signature.Length)
             {
                 // A tail shorter than 4 bytes is left zero; for example, with a size of 10 only
                 // bytes 4 to 7 are filled.
-                if (index + addr.Length <= outputBuffer.Length)
+                if (index + signature.Length <= outputBuffer.Length)
                 {
-                    Buffer.BlockCopy(addr, 0, outputBuffer, index, addr.Length);
+                    Buffer.BlockCopy(signature, 0, outputBuffer, index, signature.Length);
                 }
             }
 
