@@ -56,14 +56,14 @@ namespace Torritix.TechHub.Plugins.CommonPlatformServices.Utilities.DaciFunction
         /// </summary>
         private static List<ThermalMode> GetSupportedThermalMode(byte b)
         {
-            Dictionary<byte, ThermalMode> TmToFioMask = new()
+            Dictionary<byte, ThermalMode> maskToThermalMode = new()
             {
-                {(byte)OptimizedModeMask, ThermalMode.Optimized },
-                {(byte)CoolModeMask, ThermalMode.Cool},
-                {(byte)QuietModeMask, ThermalMode.Quiet},
-                {(byte)PerformanceModeMask, ThermalMode.Performance},
-                {(byte)BatteryModeMask, ThermalMode.Battery},
-                {(byte)GraphicsOptimizedMask, ThermalMode.GraphicsOptimized}
+                {OptimizedModeMask, ThermalMode.Optimized },
+                {CoolModeMask, ThermalMode.Cool},
+                {QuietModeMask, ThermalMode.Quiet},
+                {PerformanceModeMask, ThermalMode.Performance},
+                {BatteryModeMask, ThermalMode.Battery},
+                {GraphicsOptimizedMask, ThermalMode.GraphicsOptimized}
             };
 
             List<ThermalMode> supportedThermalModes = [];
@@ -72,11 +72,11 @@ namespace Torritix.TechHub.Plugins.CommonPlatformServices.Utilities.DaciFunction
             // values.
             BitVector32 byteBitVector = new(b);
 
-            foreach (byte key in TmToFioMask.Keys)
+            foreach (byte key in maskToThermalMode.Keys)
             {
                 if (byteBitVector[key])
                 {
-                    supportedThermalModes.Add(TmToFioMask[key]);
+                    supportedThermalModes.Add(maskToThermalMode[key]);
                 }
             }
 
