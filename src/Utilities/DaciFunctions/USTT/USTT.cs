@@ -110,7 +110,7 @@ namespace Torritix.TechHub.Plugins.CommonPlatformServices.Utilities.DaciFunction
         }
 
         /// <inheritdoc/>
-        public override void SetParameters(IBaseDaciParameters parameter)
+        public override void SetParameters(IBaseDaciParameters? parameter)
         {
             // This function takes no parameters; they are set in the constructor.
             throw new NotImplementedException();
