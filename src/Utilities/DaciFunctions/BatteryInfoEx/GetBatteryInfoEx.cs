@@ -12,8 +12,8 @@ namespace Torritix.TechHub.Plugins.CommonPlatformServices.Utilities.DaciFunction
         public override IBaseDaciResult? GetResult(DaCallStandardInterface standardInterface)
         {
             // Only the low byte of cbArg1 is checked. It carries the sub-command as sent by
-            // SetParameters, and only command 3 is decoded.
-            if ((byte)standardInterface.cbArg1 == 3)
+            // SetParameters, and only the ChargingMode command is decoded.
+            if ((byte)standardInterface.cbArg1 == (byte)BatteryInfoExCommand.ChargingMode)
             {
                 return new BatteryPropertyResult
                 {
