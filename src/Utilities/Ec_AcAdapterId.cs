@@ -41,10 +41,10 @@ namespace Torritix.TechHub.Plugins.CommonPlatformServices.Utilities
 
             // BitArray numbers bits from the least significant bit of each byte, so index 0 is the
             // 0x01 bit of the third byte.
-            var bit8 = new BitArray(reader.ReadBytes(1));
-            AcIsPresent = bit8[0];
+            var adapterFlags = new BitArray(reader.ReadBytes(1));
+            AcIsPresent = adapterFlags[0];
             // Bits 2 to 7 of the flag byte are not read.
-            PsidIsRead = bit8[1];
+            PsidIsRead = adapterFlags[1];
         }
     }
 

@@ -84,17 +84,17 @@ namespace Torritix.TechHub.Plugins.CommonPlatformServices.Utilities
 
             // The BitArray holds 16 bits, but only indices 0 to 7 are read, so the second byte has
             // no effect on the flags.
-            var compatibilityindicator = new BitArray(reader.ReadBytes(2));
+            var eventIndicators = new BitArray(reader.ReadBytes(2));
             // Index 0 is the 0x01 bit of byte 0; for example, a first byte of 0x84 sets
             // HighThermal and PowerGuard.
-            IPCC = compatibilityindicator[0];
-            BPCC = compatibilityindicator[1];
-            HighThermal = compatibilityindicator[2];
-            BatteryThermal = compatibilityindicator[3];
-            BatteryAuthFailure = compatibilityindicator[4];
-            BatteryCriticalCondition = compatibilityindicator[5];
-            UnknownAdapter = compatibilityindicator[6];
-            PowerGuard = compatibilityindicator[7];
+            IPCC = eventIndicators[0];
+            BPCC = eventIndicators[1];
+            HighThermal = eventIndicators[2];
+            BatteryThermal = eventIndicators[3];
+            BatteryAuthFailure = eventIndicators[4];
+            BatteryCriticalCondition = eventIndicators[5];
+            UnknownAdapter = eventIndicators[6];
+            PowerGuard = eventIndicators[7];
             // The count comes from bytes 2 and 3, little-endian.
             Total_Trigger_Count = reader.ReadUInt16();
         }
